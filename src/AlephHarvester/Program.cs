@@ -10,8 +10,8 @@ namespace AlephHarvester
     class Program
     {
 
-        private const string path = @"docLists\aleph.txt";
-        private const string settingsPath = @"settings\connection.txt";
+        private const string path = @"docLists/aleph.txt";
+        private const string settingsPath = @"settings/connection.txt";
         private const string connStringFormat = @"Data Source={0};Initial Catalog={1};User ID={2};Password={3}";
         static void Main(string[] args)
         {
