@@ -75,10 +75,10 @@ namespace AlephHarvester
                     {
 
                         url = sr.ReadLine();
-                        // GetModsRecord returns null when no record is found, and the null then
-                        // fails at mods.ToString() inside the database block, so an unmatched link
-                        // stops the run with status 3.
+                        // GetModsRecord returns null when no record is found: a lookup failure,
+                        // which stops the run with status 2 and the link.
                         mods = harvester.GetByUrl(new Uri(url));
+                        if (mods == null) throw new Exception("No record found");
                             
                             try
                             {

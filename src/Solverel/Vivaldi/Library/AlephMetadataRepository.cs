@@ -3,6 +3,7 @@ namespace Solverel.Vivaldi.Library {
     using System.Linq;
     using System.Xml.Linq;
     using System.IO;
+    using System.Text.RegularExpressions;
     using Solverel.Mods;
 	
 		
@@ -26,9 +27,8 @@ namespace Solverel.Vivaldi.Library {
         public XElement GetByUrl(Uri url)
         {
             string fname = Uri.UnescapeDataString(Path.GetFileNameWithoutExtension(url.AbsolutePath));
-            // Only the length is checked, so any name of 11 or more characters is accepted and
-            // passed on as the identifier.
-            if(fname.Length < 11) throw new ArgumentException("Non-standard number {0}. Should be of template \\w{{2}}\\d{{9}}.pdf.".With(fname));
+            // The name, two word characters and nine digits, is passed on as the identifier.
+            if(!Regex.IsMatch(fname, @"^\w{2}\d{9}$")) throw new ArgumentException("Non-standard number {0}. Should be of template \\w{{2}}\\d{{9}}.pdf.".With(fname));
 
             return GetModsRecord(fname);
         }
