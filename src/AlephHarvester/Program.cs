@@ -42,7 +42,7 @@ namespace AlephHarvester
                             // here, reported with status 2.
                             if (!row.StartsWith("#")) loaded = false;
                         }
-                        string dateSource = row;
+                        string dataSource = row;
                         row = sr.ReadLine();
                         string initialCatalog = row;
                         row = sr.ReadLine();
@@ -50,7 +50,7 @@ namespace AlephHarvester
                         row = sr.ReadLine();
                         string pwd = row;
 
-                        strCon = @String.Format(connStringFormat, dateSource, initialCatalog, uid, pwd);
+                        strCon = String.Format(connStringFormat, dataSource, initialCatalog, uid, pwd);
                     }
 
                 }
