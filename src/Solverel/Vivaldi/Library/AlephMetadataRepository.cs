@@ -66,8 +66,7 @@ namespace Solverel.Vivaldi.Library {
                        .WithQueryParam("request", "WEL={0}".With(identifier))
                         .WithQueryParam("base", baseValue);
 
-            var response = XElement.Load(url.ToString());
-            return response;
+            return XElement.Load(url.ToString());
         }
 
         
